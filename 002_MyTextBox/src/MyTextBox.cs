@@ -43,6 +43,14 @@ namespace MyTextBox
 			// after a resize.
 			this.Region = new Region(p);
 		}
+
+		// The designer sets the size after the constructor; a region set before the window
+		// exists is the one that Mono keeps.
+		protected override void OnSizeChanged(System.EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			this.Region = new Region(RoundRect(this.ClientRectangle, this.Height/4));
+		}
 		#endregion
 
 		#region Create the path
@@ -63,6 +71,8 @@ namespace MyTextBox
 			p.AddLine(x+w-c, y+h, x+c, y+h);
 			p.AddBezier(x+c, y+h, x, y+h, x, y+h-c, x, y+h-c);
 			p.AddLine(x, y+h-c, x, y+c);
+			// An open figure gives an empty region under libgdiplus.
+			p.CloseFigure();
 			return p;
 		}
 		#endregion
