@@ -85,12 +85,15 @@ namespace MiviRo.Tests
         }
 
         /// <summary>
-        /// Clicks a button of Form1 whose handler shows a modal dialog, runs act on that dialog
-        /// once it is shown (act must close it), and returns after the click handler returns.
+        /// Clicks a button of Form1, once it is enabled, whose handler shows a modal dialog, runs
+        /// act on that dialog once it is shown (act must close it), and returns after the click
+        /// handler returns.
         /// </summary>
         public void WhileModal<TForm>(string button, Action<TForm> act) where TForm : Form
         {
+            Assert.True(WaitFor(() => Get<Button>(button).Enabled));
             Exception failed = null;
+            bool shown = false;
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer();
             t.Interval = 100;
             t.Tick += delegate
@@ -100,6 +103,7 @@ namespace MiviRo.Tests
                     TForm dlg = f as TForm;
                     if (dlg == null || !dlg.Visible) continue;
                     t.Stop();
+                    shown = true;
                     try { act(dlg); }
                     catch (Exception ex) { failed = ex; dlg.Close(); }
                     return;
@@ -109,6 +113,7 @@ namespace MiviRo.Tests
             Get<Button>(button).PerformClick();
             t.Dispose();
             if (failed != null) throw failed;
+            Assert.True(shown);
         }
 
         public static void Click(Form dialog, string button)
