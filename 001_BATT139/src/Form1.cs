@@ -217,6 +217,10 @@ namespace BATT1._39
             // Start in search state, so the first pass of the poll thread runs AutoGetCommPort.
             SMBusRead = 3;
 
+            // pictureBox2 starts hidden and is first shown by the poll thread; make its window here on
+            // the UI thread, or it is not painted again when a dialog over it closes.
+            _ = pictureBox2.Handle;
+
             thReadSMBusData = new Thread(new ThreadStart(ReadSMBusData));
             thReadSMBusData.Start();
             timer1.Start();
