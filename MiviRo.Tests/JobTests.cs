@@ -60,7 +60,7 @@ namespace MiviRo.Tests
             {
                 w.Show();
                 Assert.True(WaitFor(() => w.Shows(3) && w.Get<Button>("button1").Enabled));
-                Assert.Equal("COM2", Form1.com);
+                Assert.True(WaitFor(() => Form1.com == "COM1"));
                 w.Plug(Pack);
                 Assert.True(WaitFor(() => w.Box(2) == "12345 mV" && w.Shows(2)));
                 Assert.Equal("COM3", Form1.com);

@@ -34,6 +34,8 @@ namespace MiviRo.Tests
             Form1.Run = 1; Form1.SMBusRead = 0; Form1.exit = 0; Form1.BattInit = 0;
             Form1.ComCnt = 0; Form1.ComCntOK = 0; Form1.Comm_OK = 0; Form1.com = "COM1";
             Form = new Form1();
+            // Form1's controls may be touched only on the thread that made them.
+            Control.CheckForIllegalCrossThreadCalls = true;
         }
 
         public void Show()

@@ -119,9 +119,6 @@ namespace BATT1._39
         public Form1()
         {
             InitializeComponent();
-            // The poll thread writes to labels, text boxes and picture boxes directly. This
-            // setting lets those writes proceed without the cross-thread check.
-            Control.CheckForIllegalCrossThreadCalls = false;
         }
 
         protected override void Dispose(bool disposing)
@@ -509,7 +506,7 @@ namespace BATT1._39
         }
 
         /// <summary>
-        /// Tries each listed port name from the last down to index 1. On each, it opens the port,
+        /// Tries each listed port name from the last down to the first. On each, it opens the port,
         /// sends 0x87 and waits up to about 1 s. The first port that answers is kept: ComCntOK = 1,
         /// CommOk(1), and SMBusRead becomes 2. If none answers, it shows the no-adapter picture
         /// through CommOk(1000), and SMBusRead stays 3, so the next pass searches again.
@@ -523,10 +520,10 @@ namespace BATT1._39
             try
             {
 				i = commPortNames.Length - 1;
-				for (; i > 0; i--)
+				for (; i >= 0; i--)
 				{
 					com = commPortNames[i];
-                    label1.Text = com.ToString();
+                    this.Invoke((MethodInvoker)delegate { label1.Text = com.ToString(); });
                     if (Run == 0) return;
 
                     Boolean comm = false;
@@ -555,7 +552,7 @@ namespace BATT1._39
 						{
 							ComCntOK = 1;
                             RxdOK = 1;
-                            CommOk(1);
+                            this.Invoke((MethodInvoker)delegate { CommOk(1); });
 							return;
 						}
 					}
@@ -578,7 +575,7 @@ namespace BATT1._39
                         Application.DoEvents();
 				}
                 RxdOK = 0;
-                CommOk(1000);
+                this.Invoke((MethodInvoker)delegate { CommOk(1000); });
             }
             catch
             {
@@ -628,7 +625,8 @@ namespace BATT1._39
         /// <summary>
         /// Worker-thread poll loop. SMBusRead acts as a state: 3 means search for the adapter, 2
         /// means it has answered, 0 means stop. The loop runs until SMBusRead is 0 or Run is 0. Run
-        /// = 0 makes it set exit = 1 and return.
+        /// = 0 makes it set exit = 1 and return. The form's controls are changed only through
+        /// Invoke, on the thread that made them.
         /// </summary>
         private void ReadSMBusData()
         {
@@ -699,6 +697,7 @@ namespace BATT1._39
 							// succeeds.
 							j=0;                                
 							BattInit = 0;
+                     		this.Invoke((MethodInvoker)delegate {
                      		pictureBox3.Visible = true;
             				pictureBox5.Visible = false;
 							pictureBox2.Visible = false;
@@ -729,6 +728,7 @@ namespace BATT1._39
                             myTextBox19.Text = "N/A";
                             myTextBox20.Text = "N/A";
                             myTextBox21.Text = "N/A";
+                     		});
                         }
                         else
                         {
@@ -749,6 +749,7 @@ namespace BATT1._39
 								// be read again for a newly inserted pack.
 								if (BattInit == 2) BattInit = 3;
 								
+								this.Invoke((MethodInvoker)delegate {
 								pictureBox5.Visible = true;
 								pictureBox3.Visible = false;
 								pictureBox2.Visible = false;
@@ -779,13 +780,16 @@ namespace BATT1._39
 								myTextBox19.Text = "N/A";
 								myTextBox20.Text = "N/A";
 								myTextBox21.Text = "N/A";
+								});
 
 								break;
 							}
 							if (BattInit == 3) BattInit = 0;
+							this.Invoke((MethodInvoker)delegate {
 							pictureBox2.Visible = true;
 							pictureBox3.Visible = false;
 							pictureBox5.Visible = false;
+							});
                     	}
 						} //end if (Comm_OK != 0) 
                     System.Threading.Thread.Sleep(30);                                                    
@@ -814,6 +818,7 @@ namespace BATT1._39
 						if(Comm_OK == 0) SMBusRead = 3;
                         j = 0;                                     
                         BattInit = 0;
+                        this.Invoke((MethodInvoker)delegate {
                         pictureBox3.Visible = true;
                         pictureBox5.Visible = false;
                         pictureBox2.Visible = false;
@@ -843,6 +848,7 @@ namespace BATT1._39
                         myTextBox19.Text = "N/A";
                         myTextBox20.Text = "N/A";
                         myTextBox21.Text = "N/A";
+                        });
                     }
                     else
                     {
@@ -855,8 +861,10 @@ namespace BATT1._39
                         // Display first, then SetMyBox marks the box just read in DarkGoldenrod.
                         // The MyTextSetLime call in the next ShowSMBusData turns every box back to
                         // Lime, so only the latest reading stays highlighted.
+                        this.Invoke((MethodInvoker)delegate {
                         ShowSMBusData(jj[j], bSMBusDataBuffer, j);
                         SetMyBox(j);
+                        });
 						if (jj[j] == 0x03)
 						{
 							v = bSMBusDataBuffer[1] * 256 + bSMBusDataBuffer[0];
@@ -865,6 +873,7 @@ namespace BATT1._39
 							{
 								if (BattInit == 2) BattInit = 3;
 								
+								this.Invoke((MethodInvoker)delegate {
 								pictureBox5.Visible = true;
 								pictureBox3.Visible = false;
 								pictureBox2.Visible = false;
@@ -895,16 +904,19 @@ namespace BATT1._39
 								myTextBox19.Text = "N/A";
 								myTextBox20.Text = "N/A";
 								myTextBox21.Text = "N/A";
+								});
 								break;
 							}
 							if (BattInit == 3) BattInit = 0;
+							this.Invoke((MethodInvoker)delegate {
 							pictureBox2.Visible = true;
 							pictureBox3.Visible = false;
 							pictureBox5.Visible = false;
+							});
 							System.Threading.Thread.Sleep(30);
 						}
                     }
-                        this.Refresh();
+                        this.Invoke((MethodInvoker)delegate { this.Refresh(); });
                         System.Threading.Thread.Sleep(30);
                 }
                     System.Threading.Thread.Sleep(30);
