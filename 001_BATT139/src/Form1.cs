@@ -179,14 +179,15 @@ namespace BATT1._39
 
  #region 建立可自行選擇路徑的檔案
             // The data folder path is kept on the first line of pwer.DDL in the working directory.
-            // If the file cannot be read, it is created pointing at "SMBUS DATA" there, and the
-            // folder is created if missing.
+            // If the file cannot be read or holds no path, it is created pointing at "SMBUS DATA"
+            // there, and the folder is created if missing.
             string sAppFs = Directory.GetCurrentDirectory(); //取得應用程式目錄
             try
             {
                 StreamReader Rpwer = new StreamReader(sAppFs + "\\pwer.DDL");
                 sCurrentFilePath = Rpwer.ReadLine();
                 Rpwer.Close();
+                if (string.IsNullOrEmpty(sCurrentFilePath)) throw new IOException();
             }
             catch
             {     //creat a file---pwert file
@@ -634,10 +635,12 @@ namespace BATT1._39
             int v, j;
 
             // Registers polled in order, one per pass of the inner loop. Index j also selects the
-            // check box, via SetCheck, and the display box, via SetMyBox. Reordering this table
-            // shifts that mapping. Register 0x03 must stay first because its 0xFFFF result is
-            // treated as no battery.
+            // check box, via SetCheck, and, through bb, the display box that SetMyBox marks.
+            // Reordering this table shifts that mapping. Register 0x03 must stay first because its
+            // 0xFFFF result is treated as no battery.
             byte[] jj = { 0x03, 0x08, 0x09, 0x0A, 0x0C, 0x0D, 0x0E, 0x0F, 0x10, 0x17, 0x13, 0x14, 0x18, 0x19, 0x1B, 0x1C, 0x21, 0x22 };
+            // The myBox index that ShowSMBusData fills for each register of jj; 21 (none) for 0x03.
+            byte[] bb = { 21, 0, 1, 2, 4, 5, 6, 7, 8, 10, 11, 12, 13, 14, 16, 17, 19, 20 };
 			try
 				{
                 	do
@@ -863,7 +866,7 @@ namespace BATT1._39
                         // Lime, so only the latest reading stays highlighted.
                         this.Invoke((MethodInvoker)delegate {
                         ShowSMBusData(jj[j], bSMBusDataBuffer, j);
-                        SetMyBox(j);
+                        SetMyBox(bb[j]);
                         });
 						if (jj[j] == 0x03)
 						{
@@ -1110,9 +1113,9 @@ namespace BATT1._39
 				break;
 				case 0x20:
                     s = "";
-					// Block read: byte 0 is the length and the characters follow. A length of 29
-					// or more cannot fit in the 30-byte buffer and is shown as "Error".
-					if(bSMBusData[0] >= bSMBusData.Length-1) {s = "Error";}
+					// Block read: byte 0 is the length and the characters follow. A frame brings 25
+					// data bytes, so a length of 25 or more cannot fit and is shown as "Error".
+					if(bSMBusData[0] >= bSMBusData.Length-5) {s = "Error";}
 					else
 					{
 					for (i = 1;i <= (bSMBusData[0]);i++)
@@ -1125,7 +1128,7 @@ namespace BATT1._39
 					break;
 				case 0x21:
                     s = "";
-					if(bSMBusData[0] >= bSMBusData.Length-1) {s = "Error";}
+					if(bSMBusData[0] >= bSMBusData.Length-5) {s = "Error";}
 					else
 					{
 					for (i = 1;i <= (bSMBusData[0]);i++)
@@ -1140,7 +1143,7 @@ namespace BATT1._39
 					break;
 				case 0x22:
                     s = "";
-					if(bSMBusData[0] >= bSMBusData.Length-1) {s = "Error";}
+					if(bSMBusData[0] >= bSMBusData.Length-5) {s = "Error";}
 					else
 					{
 					for (i = 1;i <= (bSMBusData[0]);i++)
@@ -1159,9 +1162,9 @@ namespace BATT1._39
 
  #region 按鈕-------get form3 及 form4
         /// <summary>
-        /// Stops the poll thread by setting Run = 0, waits 150 ms for it to return, and shows the
-        /// dialog modally. It then starts a new poll thread with the saved SMBusRead state, so an
-        /// established connection is not searched for again.
+        /// Stops the poll thread by setting Run = 0, waits 150 ms, and shows the dialog modally.
+        /// Once the old poll thread has returned, it starts a new one with the saved SMBusRead
+        /// state, so an established connection is not searched for again.
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
@@ -1170,6 +1173,7 @@ namespace BATT1._39
 			int i = SMBusRead;
                     Thread.Sleep(150);
 			Form3OK();
+			while (thReadSMBusData.IsAlive) Application.DoEvents();
 			Run = 1;                       
             ms100 =0;
             SMBusRead = i;
@@ -1191,6 +1195,7 @@ namespace BATT1._39
 			int i = SMBusRead;
                     Thread.Sleep(150);
 			Form4OK();
+			while (thReadSMBusData.IsAlive) Application.DoEvents();
 			Run = 1;                       
             ms100 =0;
             SMBusRead = i;
@@ -1246,6 +1251,7 @@ namespace BATT1._39
 			int i = SMBusRead;
                     Thread.Sleep(150);
 			Form5OK();
+			while (thReadSMBusData.IsAlive) Application.DoEvents();
 			Run = 1;                       
             ms100 =0;
             SMBusRead = i;

@@ -19,8 +19,8 @@ namespace MyTextBox
 			// Height/4 is integer division before widening to float, so a height of 23 gives a
 			// corner size of 5, not 5.75.
 			float l = this.Height/4;
-			GraphicsPath p = RoundRect(b, l);
-			this.Region = new Region(p);
+			using (GraphicsPath p = RoundRect(b, l))
+				this.Region = new Region(p);
 		}
 		
 		protected override void Dispose(bool disposing)
@@ -38,10 +38,12 @@ namespace MyTextBox
 
 			Rectangle b = this.ClientRectangle;
 			float l = this.Height/4;
-			GraphicsPath p = RoundRect(b, l);
 			// The region is rebuilt on every paint, so the clipped shape follows the current size
-			// after a resize.
-			this.Region = new Region(p);
+			// after a resize. The path and the region that it replaces are freed.
+			Region old = this.Region;
+			using (GraphicsPath p = RoundRect(b, l))
+				this.Region = new Region(p);
+			if (old != null) old.Dispose();
 		}
 
 		// The designer sets the size after the constructor; a region set before the window
@@ -49,7 +51,10 @@ namespace MyTextBox
 		protected override void OnSizeChanged(System.EventArgs e)
 		{
 			base.OnSizeChanged(e);
-			this.Region = new Region(RoundRect(this.ClientRectangle, this.Height/4));
+			Region old = this.Region;
+			using (GraphicsPath p = RoundRect(this.ClientRectangle, this.Height/4))
+				this.Region = new Region(p);
+			if (old != null) old.Dispose();
 		}
 		#endregion
 
