@@ -524,7 +524,7 @@ namespace BATT1._39
 				for (; i >= 0; i--)
 				{
 					com = commPortNames[i];
-                    this.Invoke((MethodInvoker)delegate { label1.Text = com.ToString(); });
+                    this.Invoke((MethodInvoker)delegate { label1.Text = com; });
                     if (Run == 0) return;
 
                     Boolean comm = false;
@@ -969,7 +969,7 @@ namespace BATT1._39
             string s = "";
             int mi = 0;
             double ss = 0;
-			int iTemp, year, mon, days;
+			int year, mon, days;
 			byte i;
             switch (bAddress)
             {
@@ -1095,13 +1095,11 @@ namespace BATT1._39
 					break;
 				case 0x1B:
 					mi = ((bSMBusData[1] * 256) | bSMBusData[0]);
-					iTemp = 0;
-					iTemp = mi;
                     // Packed word. The low 5 bits go to mon, bits 5 to 8 to days, and bits 9 to 15
                     // to a year offset added to 1980. The result is printed as year-days-mon.
-                    mon = iTemp & 31;
-					days = (iTemp>>5) & 15;
-					year = ((iTemp>>9) &127) +1980;
+                    mon = mi & 31;
+					days = (mi>>5) & 15;
+					year = ((mi>>9) &127) +1980;
 					s = year + "-" + days + "-" + mon;
 					myTextBox17.Text = s;
 					MyTextSetLime();
@@ -1318,11 +1316,8 @@ namespace BATT1._39
                     }
                 }
             }
-            catch (UnauthorizedAccessException UnauthorizedEx)
+            catch (UnauthorizedAccessException)
             {
-                String Str;
-                Str = UnauthorizedEx.Message;
-                Str = "";
             }
         }
  #endregion
@@ -2215,10 +2210,6 @@ namespace BATT1._39
             Application.Exit();
             }
 
-        }
-        public virtual void UnauthorizedAccessException()
-        {
-			uint cTemp = 100;
         }
     }
 }
