@@ -19,7 +19,7 @@ namespace BATT1._39
         public static string sCurrentFilePath = "";
         public static string SmBusDataTxt = "";
         
-        public static string sysing = Directory.GetCurrentDirectory();
+        public static string sAppPath = Directory.GetCurrentDirectory();
 
         private const byte bDataPackLength = 30;
         public static int BattSn = 1;
@@ -258,7 +258,7 @@ namespace BATT1._39
         /// the 300-entry pool. When the pool reaches 298, the application restarts instead. It
         /// returns false, with Comm_OK = 0, on any open failure.
         /// </summary>
-        public bool SerialPortInitialize(string bCommNumber)
+        public bool SerialPortInitialize(string sPortName)
         {
             try
             {
@@ -269,7 +269,7 @@ namespace BATT1._39
                     if(ComCnt < 298) ComCnt ++;
                     else Application.Restart();
                 }
-                _comm[ComCnt].PortName = bCommNumber;
+                _comm[ComCnt].PortName = sPortName;
                 _comm[ComCnt].BaudRate = 19200;
                 _comm[ComCnt].DtrEnable = true;
                 _comm[ComCnt].ReadBufferSize = 60;
@@ -635,19 +635,19 @@ namespace BATT1._39
             int v, j;
 
             // Registers polled in order, one per pass of the inner loop. Index j also selects the
-            // check box, via SetCheck, and, through bb, the display box that SetMyBox marks.
+            // check box, via SetCheck, and, through bBoxes, the display box that SetMyBox marks.
             // Reordering this table shifts that mapping. Register 0x03 must stay first because its
             // 0xFFFF result is treated as no battery.
-            byte[] jj = { 0x03, 0x08, 0x09, 0x0A, 0x0C, 0x0D, 0x0E, 0x0F, 0x10, 0x17, 0x13, 0x14, 0x18, 0x19, 0x1B, 0x1C, 0x21, 0x22 };
-            // The myBox index that ShowSMBusData fills for each register of jj; 21 (none) for 0x03.
-            byte[] bb = { 21, 0, 1, 2, 4, 5, 6, 7, 8, 10, 11, 12, 13, 14, 16, 17, 19, 20 };
+            byte[] bRegisters = { 0x03, 0x08, 0x09, 0x0A, 0x0C, 0x0D, 0x0E, 0x0F, 0x10, 0x17, 0x13, 0x14, 0x18, 0x19, 0x1B, 0x1C, 0x21, 0x22 };
+            // The myBox index that ShowSMBusData fills for each register above; 21 (none) for 0x03.
+            byte[] bBoxes = { 21, 0, 1, 2, 4, 5, 6, 7, 8, 10, 11, 12, 13, 14, 16, 17, 19, 20 };
 			try
 				{
                 	do
                 	{
 						if (SMBusRead == 3) AutoGetCommPort();
                 		ms100 = 0;
-                		for (j = 0; j < jj.Length; j++)
+                		for (j = 0; j < bRegisters.Length; j++)
                 		{
 							if (Run == 0) 
 							{
@@ -806,9 +806,9 @@ namespace BATT1._39
 						comm = SerialPortInitialize(com);
 						
 						if (comm)
-							SendDataPack(0x01, jj[j], 0);
+							SendDataPack(0x01, bRegisters[j], 0);
 					}
-					else SendDataPack(0x01, jj[j], 0);
+					else SendDataPack(0x01, bRegisters[j], 0);
 
                     if (WaitResponsion(50) == false)
                     {
@@ -865,10 +865,10 @@ namespace BATT1._39
                         // The MyTextSetLime call in the next ShowSMBusData turns every box back to
                         // Lime, so only the latest reading stays highlighted.
                         this.Invoke((MethodInvoker)delegate {
-                        ShowSMBusData(jj[j], bSMBusDataBuffer, j);
-                        SetMyBox(bb[j]);
+                        ShowSMBusData(bRegisters[j], bSMBusDataBuffer, j);
+                        SetMyBox(bBoxes[j]);
                         });
-						if (jj[j] == 0x03)
+						if (bRegisters[j] == 0x03)
 						{
 							v = bSMBusDataBuffer[1] * 256 + bSMBusDataBuffer[0];
 
@@ -1336,9 +1336,9 @@ namespace BATT1._39
         /// SMBusRead to 2. Both paths hide the port labels and enable the three buttons, which
         /// start disabled.
         /// </summary>
-        public byte CommOk(int bCommNumber)
+        public byte CommOk(int iState)
         {
-			if (bCommNumber == 1000)
+			if (iState == 1000)
 			{
                 pictureBox3.Visible = true;
                 pictureBox5.Visible = false;

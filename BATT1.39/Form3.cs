@@ -7,7 +7,7 @@ using System.IO;
 namespace BATT1._39
 {
     /// <summary>
-    /// Setup: the data folder. Its path is the first line of pwer.DDL in Form1.sysing, as
+    /// Setup: the data folder. Its path is the first line of pwer.DDL in Form1.sAppPath, as
     /// Form1_Load reads and writes it. OK stores the new path and creates the folder; Cancel
     /// changes nothing.
     /// </summary>
@@ -50,7 +50,7 @@ namespace BATT1._39
         {
             string sPath = textBox1.Text.Trim();
             if (sPath == "") return;
-            StreamWriter wpwer = new StreamWriter(Form1.sysing + "\\pwer.DDL", false);
+            StreamWriter wpwer = new StreamWriter(Form1.sAppPath + "\\pwer.DDL", false);
             wpwer.WriteLine(sPath);
             wpwer.Flush();
             wpwer.Close();

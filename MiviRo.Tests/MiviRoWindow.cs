@@ -30,7 +30,7 @@ namespace MiviRo.Tests
             Environment.SetEnvironmentVariable("SMBUS_ADAPTER", Battery);
             if (battery != null) Plug(battery);
             Directory.SetCurrentDirectory(Dir);
-            Form1.sysing = Dir;
+            Form1.sAppPath = Dir;
             Form1.Run = 1; Form1.SMBusRead = 0; Form1.exit = 0; Form1.BattInit = 0;
             Form1.ComCnt = 0; Form1.ComCntOK = 0; Form1.Comm_OK = 0; Form1.com = "COM1";
             Form = new Form1();
